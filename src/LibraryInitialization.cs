@@ -8,6 +8,8 @@ public class LibraryInitialization : MonoBehaviour
 	
 	public static bool IsNetworkConnected = false;
 	
+	public string NetworkCheckURL = "https://www.google.com";
+	
 	JsonData[] PromotionDataObjects;
 	JsonData[] AllDataObjects;
 	JsonData[] MailDataObjects;
@@ -22,7 +24,7 @@ public class LibraryInitialization : MonoBehaviour
 	
 	public IEnumerator CheckInternetConnectivity()
 	{
-		WWW myW = new WWW("https://www.google.com");
+		WWW myW = new WWW(NetworkCheckURL);
 		
 		yield return myW;
 		

@@ -18,6 +18,7 @@ public class SceneChecking : MonoBehaviour {
 	}
 
 	void ShowFullAddTest(){
+		PhotonAdManager.Instance.ShowInsterstitial();
 	}
 	
 }
