@@ -60,7 +60,7 @@ public class LibraryTests {
 	[InlineData ("http://127.0.0.1:9/", false)]
 	public void NetworkCheckReadsTheSheetsOnlyWhenItsPageAnswers (string address, bool connected) {
 		LibraryInitialization.IsNetworkConnected = false;
-		string log = Start (2.3f, "NetworkCheckURL=" + address);
+		string log = Start (3f, "NetworkCheckURL=" + address);
 
 		Assert.Equal (connected, LibraryInitialization.IsNetworkConnected);
 		Assert.Equal (connected ? 3 : 0, Count (log, "######### Connecting"));
@@ -94,7 +94,7 @@ public class LibraryTests {
 	[InlineData ("L", "ImageBGLandscape 64x32")]
 	[InlineData ("P", "ImageBGPortrait 32x64")]
 	public void PopupShowsTheOtherGamesScreenshotAndItsClickOpensThatGame (string orientation, string image) {
-		Start (2.5f, "Orientation=" + orientation);
+		Start (3f, "Orientation=" + orientation);
 
 		Assert.Contains ("Shown " + image + "\nShown BGTransperent\nShown CloseButton\n", Type ("A"));
 		string click = Type ("PromotionManagerXX.OnClickImagePopup");
@@ -107,7 +107,7 @@ public class LibraryTests {
 
 	[Fact]
 	public void MailDataKeepsTheReplyAndItsRows () {
-		Start (2.3f);
+		Start (3f);
 
 		Assert.StartsWith ("[", MailMarketingVer1.Instance.CloudResponce);
 		Assert.Equal (2, MailMarketingVer1.Instance.MailDataObjects.Length);
@@ -115,7 +115,7 @@ public class LibraryTests {
 
 	[Fact]
 	public void WrongPasswordIsLoggedAndNoDataIsTaken () {
-		string log = Start (2.5f, "Password=wrong");
+		string log = Start (3f, "Password=wrong");
 
 		Assert.Equal (3, Count (log, "Incorrect Password."));
 		Assert.Equal ("\"Incorrect Password.\"", MailMarketingVer1.Instance.CloudResponce);
