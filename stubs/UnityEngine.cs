@@ -26,7 +26,7 @@ namespace UnityEngine {
 
 		public static readonly List<GameObject> objects = new List<GameObject> ();
 		internal static readonly List<Invocation> invokes = new List<Invocation> ();
-		static readonly List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)> ();
+		internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)> ();
 		static readonly ConcurrentQueue<string> lines = new ConcurrentQueue<string> ();
 		static readonly Stopwatch clock = Stopwatch.StartNew ();
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode> ();
@@ -129,8 +129,6 @@ namespace UnityEngine {
 		}
 
 		internal static void Step ((MonoBehaviour owner, IEnumerator routine) running) {
-			if (!routines.Contains (running))
-				routines.Add (running);
 			bool more = false;
 			Guard (() => more = running.routine.MoveNext ());
 			if (!more)
@@ -201,6 +199,7 @@ namespace UnityEngine {
 		}
 
 		public void StartCoroutine (IEnumerator routine) {
+			Engine.routines.Add ((this, routine));
 			Engine.Step ((this, routine));
 		}
 	}
