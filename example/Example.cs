@@ -12,7 +12,7 @@ public static class Example {
 		Engine.Run (float.MaxValue);
 	}
 
-	// Each argument Name=Value sets that public field on the library object's components, as the Inspector would.
+	// Each argument Name=Value sets that public field, as the Inspector would.
 	public static void Start (params string[] args) {
 		Engine.Start (() => BuildLibraryScene (args), BuildMainScene);
 	}

@@ -82,6 +82,7 @@ public class LibraryInitialization : MonoBehaviour
 			if (response == "\"Incorrect Password.\"")
 			{
 				Debug.Log("#########  Failed To Connect AllGameData Database ##############: Incorrect Password.");
+				PhotonAdManager.Instance.InitPhotonAdmanager();
 				
 				yield break;
 			}
@@ -107,6 +108,7 @@ public class LibraryInitialization : MonoBehaviour
 		else
 		{
 			Debug.Log("#########  Failed To Connect AllGameData Database ##############: " + www.error);
+			PhotonAdManager.Instance.InitPhotonAdmanager();
 		}
 	}
 	

@@ -118,7 +118,11 @@ public class PromotionManagerXX : MonoBehaviour {
 	
 	public void OnClickImagePopup()
 	{
+#if UNITY_IOS
+		Application.OpenURL(FetchedGameData[3]);
+#else
 		Application.OpenURL(FetchedGameData[2]);
+#endif
 		HideImagePopup();
 	}
 	
@@ -175,12 +179,20 @@ public class PromotionManagerXX : MonoBehaviour {
 	
 	public void GoToMoreGames()
 	{
+#if UNITY_IOS
+		Application.OpenURL (ConstantDataManager.Instance.iOSMoreLink);
+#else
 		Application.OpenURL (ConstantDataManager.Instance.AndroidMoreLink);
+#endif
 	}
 
 	public void RateThisGame()
 	{
+#if UNITY_IOS
+		Application.OpenURL (ConstantDataManager.Instance.iOSRateLink);
+#else
 		Application.OpenURL (ConstantDataManager.Instance.AndroidRateLink);
+#endif
 	}
 	
 }

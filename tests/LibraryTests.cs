@@ -69,6 +69,7 @@ public class LibraryTests {
 	[Theory]
 	[InlineData ("http://127.0.0.1:5080/exec", "ca-app-pub-example/banner", "ca-app-pub-example/ios-interstitial")]
 	[InlineData ("http://127.0.0.1:5080/", "ca-app-pub-default/banner", null)]
+	[InlineData ("http://127.0.0.1:9/exec", "ca-app-pub-default/banner", null)]
 	public void AdsStartWithThisGamesIDsOrTheDefaultOnes (string webService, string banner, string iOSInterstitial) {
 		string log = Start (0.9f, "WebServiceURL=" + webService);
 
@@ -121,7 +122,7 @@ public class LibraryTests {
 		Assert.Equal ("\"Incorrect Password.\"", MailMarketingVer1.Instance.CloudResponce);
 		Assert.Null (MailMarketingVer1.Instance.MailDataObjects);
 		Assert.False (PromotionManagerXX.Instance.IsDataLoaded);
-		Assert.DoesNotContain ("Banner", log + Type ("LibraryTesting.Showbanner"));
+		Assert.Contains ("Banner loaded ca-app-pub-default/banner", log);
 	}
 
 	[Fact]
