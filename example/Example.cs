@@ -35,7 +35,7 @@ public static class Example {
 		LibraryInitialization initialization = library.AddComponent<LibraryInitialization> ();
 		initialization.NetworkCheckURL = "http://127.0.0.1:5080/";
 
-		PromotionManagerXX promotion = library.AddComponent<PromotionManagerXX> ();
+		PromotionManager promotion = library.AddComponent<PromotionManager> ();
 		promotion.ImageBGLandscape = new GameObject ("ImageBGLandscape", library).AddComponent<Image> ();
 		promotion.ImageBGPortrait = new GameObject ("ImageBGPortrait", library).AddComponent<Image> ();
 		promotion.BGTransperent = new GameObject ("BGTransperent", library);

@@ -93,7 +93,7 @@ public class LibraryInitialization : MonoBehaviour
 				
 				Debug.Log("#########  New Admob IDs Will be used ##############");
 				
-				PromotionManagerXX.Instance.OnAllGamesDataRecevied(AllDataObjects);
+				PromotionManager.Instance.OnAllGamesDataRecevied(AllDataObjects);
 				
 				IsAllGameDataRecived = true;
 			}
@@ -147,7 +147,7 @@ public class LibraryInitialization : MonoBehaviour
 				Debug.Log("#########  Connected Promotion Data ##############");
 				
 				
-				PromotionManagerXX.Instance.OnPromotionDataRecevied(PromotionDataObjects);
+				PromotionManager.Instance.OnPromotionDataRecevied(PromotionDataObjects);
 			}
 			catch
 			{

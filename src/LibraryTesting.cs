@@ -13,7 +13,7 @@ public class LibraryTesting : MonoBehaviour {
 	}
 	
 	void ShowImagePopUp() {
-		PromotionManagerXX.Instance.ShowImagePopup();
+		PromotionManager.Instance.ShowImagePopup();
 	}
 	
 	public void Showbanner() {

@@ -13,7 +13,7 @@ public class ShowImagePopups : MonoBehaviour {
 	}
 
 	public void ShowImagePopup() {
-		PromotionManagerXX.Instance.ShowImagePopup();
+		PromotionManager.Instance.ShowImagePopup();
 	}
 	
 	public void ShowFullAd() {

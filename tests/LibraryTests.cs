@@ -98,11 +98,11 @@ public class LibraryTests {
 		Start (3f, "Orientation=" + orientation);
 
 		Assert.Contains ("Shown " + image + "\nShown BGTransperent\nShown CloseButton\n", Type ("A"));
-		string click = Type ("PromotionManagerXX.OnClickImagePopup");
+		string click = Type ("PromotionManager.OnClickImagePopup");
 		Assert.Contains ("Opening market://details?id=com.ggm.racing\n", click);
 		Assert.Contains ("Hidden " + image, click);
 
-		PromotionManagerXX.Instance.FetchedGameData[0] = "Deactivated";
+		PromotionManager.Instance.FetchedGameData[0] = "Deactivated";
 		Assert.DoesNotContain ("Shown", Type ("ShowImagePopups.ShowImagePopup"));
 	}
 
@@ -121,7 +121,7 @@ public class LibraryTests {
 		Assert.Equal (3, Count (log, "Incorrect Password."));
 		Assert.Equal ("\"Incorrect Password.\"", MailMarketingVer1.Instance.CloudResponce);
 		Assert.Null (MailMarketingVer1.Instance.MailDataObjects);
-		Assert.False (PromotionManagerXX.Instance.IsDataLoaded);
+		Assert.False (PromotionManager.Instance.IsDataLoaded);
 		Assert.Contains ("Banner loaded ca-app-pub-default/banner", log);
 	}
 
@@ -129,7 +129,7 @@ public class LibraryTests {
 	public void MoreGamesAndRateOpenTheirLinks () {
 		Start (0.1f);
 
-		Assert.Equal ("Opening " + ConstantDataManager.Instance.AndroidMoreLink + "\n", Type ("PromotionManagerXX.GoToMoreGames"));
-		Assert.Equal ("Opening " + ConstantDataManager.Instance.AndroidRateLink + "\n", Type ("PromotionManagerXX.RateThisGame"));
+		Assert.Equal ("Opening " + ConstantDataManager.Instance.AndroidMoreLink + "\n", Type ("PromotionManager.GoToMoreGames"));
+		Assert.Equal ("Opening " + ConstantDataManager.Instance.AndroidRateLink + "\n", Type ("PromotionManager.RateThisGame"));
 	}
 }

@@ -4,12 +4,12 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class PromotionManagerXX : MonoBehaviour {
+public class PromotionManager : MonoBehaviour {
 	
 	public Image ImageBGLandscape;
 	public Image ImageBGPortrait;
 	
-	public static PromotionManagerXX Instance;
+	public static PromotionManager Instance;
 
 	//0 - Activate status
 	//1 - Game title
