@@ -19,7 +19,7 @@ public class LibraryInitialization : MonoBehaviour
 	
 	void Start()
 	{
-		NetowrkStatus();
+		NetworkStatus();
 	}
 	
 	public IEnumerator CheckInternetConnectivity()
@@ -38,7 +38,7 @@ public class LibraryInitialization : MonoBehaviour
 		}
 	}
 	
-	void NetowrkStatus()
+	void NetworkStatus()
 	{
 		StartCoroutine(CheckInternetConnectivity());
 	}
